@@ -4,6 +4,12 @@ using UnityEngine;
 [Serializable]
 public partial class PickObjectUp : MonoBehaviour
 {
+    public float grabDistance;
+    public bool useToggleDrag;
+    Transform grabbed;
+    int grabLayerMask;
+    Vector3 grabOffset;
+
     public PickObjectUp()
     {
         grabDistance = 10f;

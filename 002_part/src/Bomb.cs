@@ -21,8 +21,9 @@ public class Bomb : MonoBehaviour {
     void Explode(){
         print(gameObject.name + " Destroyed");
 		Instantiate(explosionParticles, transform.position, Quaternion.identity);
-		// Throws if no bomb is in range, because nearbyBomb is then null.
-		parent.GetComponent<BombChainReaction>().nearbyBomb.GetComponent<Bomb>().explode = true;
+		// The bomb in range, if any, goes next; the last bomb of a chain has none left.
+		if (parent.GetComponent<BombChainReaction>().nearbyBomb)
+			parent.GetComponent<BombChainReaction>().nearbyBomb.GetComponent<Bomb>().explode = true;
 		Destroy(parent);
     }
 }
