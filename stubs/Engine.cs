@@ -283,11 +283,9 @@ namespace UnityEngine
         // null: next frame; WaitForSeconds: after that much scaled time; WWW: downloaded already.
         static void Step(Routine r)
         {
-            if (r.done || !r.owner || r.wait is WaitForSeconds w && time < w.until - 1e-6)
-            {
-                r.done |= !r.owner;
+            r.done |= !r.owner;
+            if (r.done || r.wait is WaitForSeconds w && time < w.until - 1e-6)
                 return;
-            }
             r.frame = frame;
             try
             {
