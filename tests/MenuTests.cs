@@ -95,6 +95,7 @@ public class MenuTests
         Play.Load("Menu");
         Play.Run("frames 1");
         Assert.Equal("10\n<size=50>Default: 10</size>", Play.Text("RayLength"));
+        Play.Run("slide TimeScale 0", "frames 5"); // time stops
         Play.Run("slide RayLength 20", "slide TimeScale 1.456", "slide LauncherForce 1500", "frames 5");
         Assert.Equal("20\n<size=50>Default: 10</size>", Play.Text("RayLength"));
         Assert.Equal("1.46\n<size=50>Default: 1</size>", Play.Text("TimeScale"));

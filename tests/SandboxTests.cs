@@ -62,6 +62,8 @@ public class SandboxTests
         Play.Run("release 0");
         Assert.True(Body("Block").useGravity);
         Assert.Equal(new Vector3(0, -9.81f * Engine.step, 0), Body("Block").velocity);
+        Play.Run("mouse 400 600", "press 0", "frames 1", "release 0"); // the sky
+        Assert.DoesNotContain("NullReferenceException", Play.Out.ToString());
     }
 
     [Fact]
@@ -71,6 +73,9 @@ public class SandboxTests
         Play.Run("key Alpha2");
         Assert.False(Play.Obj("Hands").activeSelf);
         Assert.True(Play.Obj("LauncherModel").activeSelf);
+        Play.Aim("FarBlock");
+        Play.Run("press 0", "frames 1", "release 0");
+        Assert.DoesNotContain("NullReferenceException", Play.Out.ToString());
         Play.Aim("Block");
         Play.Run("press 0", "release 0");
         Assert.Equal(1000 * Engine.step, Body("Block").velocity.z, 3);
@@ -127,11 +132,13 @@ public class SandboxTests
         Assert.True(Play.Trophy(61393));
     }
 
-    [Fact]
-    public void Chain_reaction_ends_with_both_bombs_gone()
+    [Theory]
+    [InlineData("frames 1")]
+    [InlineData("move Block -10 1 12")] // an explosive block, with no Bomb, by the last bomb
+    public void Chain_reaction_ends_with_both_bombs_gone(string before)
     {
         Play.Load("EnterTheBox");
-        Play.Run("frames 1");
+        Play.Run("frames 1", before, "frames 1");
         Play.Obj("BombB").GetComponent<Bomb>().explode = true;
         Play.Run("frames 5");
         Assert.Null(Play.Obj("ChainA"));
@@ -281,12 +288,14 @@ public class SandboxTests
         Assert.Equal("Bombs Exploded: 4", Play.Text("exploded"));
     }
 
-    [Fact]
-    public void Pick_up_holds_the_object_over_the_surface_behind()
+    [Theory]
+    [InlineData("Crate")]
+    [InlineData("Lid")] // a part of the crate
+    public void Pick_up_holds_the_object_over_the_surface_behind(string part)
     {
         Play.Load("PickUp");
         var crate = Play.Obj("Crate");
-        Play.Aim("Crate");
+        Play.Aim(part);
         Play.Run("press 0");
         Assert.Equal(2, crate.layer);
         Engine.Mouse(450, 300);
@@ -295,7 +304,7 @@ public class SandboxTests
         Assert.Equal(onWall.x, crate.transform.position.x, 3);
         Assert.Equal(5, crate.transform.position.z, 3);
         Play.Run("release 0");
-        Assert.Equal(0, crate.layer);
+        Assert.Equal((0, 0), (crate.layer, Play.Obj(part).layer));
     }
 
     [Fact]

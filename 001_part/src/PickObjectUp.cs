@@ -7,7 +7,9 @@ public partial class PickObjectUp : MonoBehaviour
     public float grabDistance;
     public bool useToggleDrag;
     Transform grabbed;
+    Transform grabbedPart;
     int grabLayerMask;
+    int partLayerMask;
     Vector3 grabOffset;
 
     public PickObjectUp()
@@ -43,7 +45,10 @@ public partial class PickObjectUp : MonoBehaviour
         else
         {
             if (grabbed)
+            {
                 grabbed.gameObject.layer = grabLayerMask;
+                grabbedPart.gameObject.layer = partLayerMask;
+            }
             grabbed = null;
         }
     }
@@ -54,6 +59,7 @@ public partial class PickObjectUp : MonoBehaviour
         if (grabbed)
         {
             grabbed.gameObject.layer = grabLayerMask;
+            grabbedPart.gameObject.layer = partLayerMask;
             grabbed = null;
             return;
         }
@@ -63,16 +69,18 @@ public partial class PickObjectUp : MonoBehaviour
 
         if (Physics.Raycast(ray, out hitInfo))
         {
-            grabbed = hitInfo.transform;
+            grabbed = grabbedPart = hitInfo.transform;
             // Only one parent level is climbed.
             if (grabbed.parent)
                 grabbed = grabbed.parent.transform;
 
-            // Holds the original layer so release can restore it.
+            // Holds the original layers so release can restore them.
             grabLayerMask = grabbed.gameObject.layer;
+            partLayerMask = grabbedPart.gameObject.layer;
             // Layer 2 is Unity's built-in Ignore Raycast layer, so later casts pass through the
-            // held object to the surface behind it.
+            // held object, and the part of it that was hit, to the surface behind it.
             grabbed.gameObject.layer = 2;
+            grabbedPart.gameObject.layer = 2;
 
             // With nothing behind the object, the grab is undone.
             if (Physics.Raycast(ray, out hitInfo))
@@ -80,6 +88,7 @@ public partial class PickObjectUp : MonoBehaviour
             else
             {
                 grabbed.gameObject.layer = grabLayerMask;
+                grabbedPart.gameObject.layer = partLayerMask;
                 grabbed = null;
             }
         }

@@ -21,8 +21,10 @@ public class Bomb : MonoBehaviour {
     void Explode(){
         print(gameObject.name + " Destroyed");
 		Instantiate(explosionParticles, transform.position, Quaternion.identity);
-		// The bomb in range, if any, goes next; the last bomb of a chain has none left.
-		if (parent.GetComponent<BombChainReaction>().nearbyBomb)
+		// The bomb in range, if any, goes next; the last bomb of a chain has none left, and an
+		// explosive block in range has no Bomb to pass it to.
+		if (parent.GetComponent<BombChainReaction>().nearbyBomb &&
+			parent.GetComponent<BombChainReaction>().nearbyBomb.GetComponent<Bomb>())
 			parent.GetComponent<BombChainReaction>().nearbyBomb.GetComponent<Bomb>().explode = true;
 		Destroy(parent);
     }

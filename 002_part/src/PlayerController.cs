@@ -16,7 +16,7 @@ public class PlayerController : MonoBehaviour {
     public int launcherForce;
     /// <summary>
     /// This is a field, so the hold and release branches in later frames reuse the result of the
-    /// raycast made when the button went down.
+    /// raycast made when the button went down; a press that hits nothing leaves them no collider.
     /// </summary>
     RaycastHit hit;
     public GameObject target;
@@ -147,7 +147,7 @@ public class PlayerController : MonoBehaviour {
                         }
                     }
                 }
-                if (Input.GetMouseButton(0)) {
+                if (Input.GetMouseButton(0) && hit.collider != null) {
 						if (hit.collider.tag == "Dragable" || hit.collider.tag == "Destructible&Dragable" || hit.collider.tag == "BigBomb&Dragable" || hit.collider.tag == "Nuke&Dragable" || hit.collider.tag == "MegaNuke&Dragable") {
                         Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
                         Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
@@ -159,7 +159,7 @@ public class PlayerController : MonoBehaviour {
                         hit.transform.position = curPosition;
                     }
                 }
-                if (Input.GetMouseButtonUp(0)) {
+                if (Input.GetMouseButtonUp(0) && hit.collider != null) {
 						if (hit.collider.tag == "Dragable" || hit.collider.tag == "Destructible&Dragable" || hit.collider.tag == "BigBomb&Dragable" || hit.collider.tag == "Nuke&Dragable" || hit.collider.tag == "MegaNuke&Dragable") {
                         hit.transform.gameObject.GetComponent<Rigidbody>().useGravity = true;
                         hit.transform.gameObject.GetComponent<Rigidbody>().freezeRotation = false;
@@ -183,7 +183,7 @@ public class PlayerController : MonoBehaviour {
                         }
                     }
                 }
-                if (Input.GetMouseButton(0)) {
+                if (Input.GetMouseButton(0) && hit.collider != null) {
 						if (hit.collider.tag == "Dragable" || hit.collider.tag == "Destructible&Dragable" || hit.collider.tag == "BigBomb&Dragable" || hit.collider.tag == "Nuke&Dragable" || hit.collider.tag == "MegaNuke&Dragable") {
                         Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
                         Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
@@ -196,7 +196,7 @@ public class PlayerController : MonoBehaviour {
                         hit.transform.position = curPosition;
                     }
                 }
-                if (Input.GetMouseButtonUp(0)) {
+                if (Input.GetMouseButtonUp(0) && hit.collider != null) {
 						if (hit.collider.tag == "Dragable" || hit.collider.tag == "Destructible&Dragable" || hit.collider.tag == "BigBomb&Dragable" || hit.collider.tag == "Nuke&Dragable" || hit.collider.tag == "MegaNuke&Dragable") {
                         hit.transform.gameObject.GetComponent<Rigidbody>().useGravity = true;
                         hit.transform.gameObject.GetComponent<Rigidbody>().freezeRotation = false;

@@ -18,13 +18,20 @@ public class SliderValueText : MonoBehaviour {
             if (settingsType == SettingsOptions.RayLength) 
                 text.text = string.Empty + (int)slider.value + "\n<size=50>Default: " + defaultVal + "</size>";
             if (settingsType == SettingsOptions.TimeScale)
-                text.text = string.Empty + (int)slider.value + "\n<size=50>Default: " + defaultVal + "</size>";
+                text.text = string.Empty + System.Math.Round(slider.value,2) + "\n<size=50>Default: " + defaultVal + "</size>";
             if (settingsType == SettingsOptions.LauncherForce)
                 text.text = string.Empty + (int)slider.value + "\n<size=50>Default: " + defaultVal + "</size>";
             // Calculate first runs after timeBeforeStart seconds, then every refreshTime seconds,
             // pushing the slider into the game settings.
             InvokeRepeating("Calculate",timeBeforeStart,refreshTime);
         }
+    }
+
+    void Update () {
+        // Invokes run on scaled time and stop at a time scale of 0, so Calculate runs here then,
+        // and moving the slider off 0 starts time again.
+        if (Time.timeScale == 0)
+            Calculate();
     }
 
     public void Calculate () {
