@@ -16,16 +16,16 @@ public class ChallengeManager : MonoBehaviour {
 			Instantiate(rewardObject, gameObject.transform.position, Quaternion.identity);
 			blocksPlaced = 0;
 
-			var myI = 61389;
+			var trophyID = 61389;
 			// Unlocks only for a signed-in player who has not yet got this trophy; the flag is
 			// saved only after the server reports success, so a failure allows a retry.
-			if(PlayerPrefs.GetInt("GotTrophie" + myI) != 1 && PlayerPrefs.GetInt("PlayerLoggedIn") == 1)
+			if(PlayerPrefs.GetInt("GotTrophie" + trophyID) != 1 && PlayerPrefs.GetInt("PlayerLoggedIn") == 1)
 			{
-				GameJolt.API.Trophies.Unlock(myI, delegate(bool success) {
+				GameJolt.API.Trophies.Unlock(trophyID, delegate(bool success) {
 					if ( success )
 					{
 						Debug.Log("Success!");
-						PlayerPrefs.SetInt("GotTrophie" + myI, 1);
+						PlayerPrefs.SetInt("GotTrophie" + trophyID, 1);
 					}
 					else
 					{

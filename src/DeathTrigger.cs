@@ -22,16 +22,16 @@ public class DeathTrigger : MonoBehaviour {
 			// The player is moved back to the start position instead of being destroyed.
 			other.transform.position = new Vector3(startPos.position.x, startPos.position.y, startPos.position.z);
 
-			var myI = 61390;
+			var trophyID = 61390;
 			// Same rule as the challenge trophy: signed in, not yet held, and saved only after
 			// success.
-			if(PlayerPrefs.GetInt("GotTrophie" + myI) != 1 && PlayerPrefs.GetInt("PlayerLoggedIn") == 1)
+			if(PlayerPrefs.GetInt("GotTrophie" + trophyID) != 1 && PlayerPrefs.GetInt("PlayerLoggedIn") == 1)
 			{
-				GameJolt.API.Trophies.Unlock(myI, delegate(bool success) {
+				GameJolt.API.Trophies.Unlock(trophyID, delegate(bool success) {
 					if ( success )
 					{
 						Debug.Log("Success!");
-						PlayerPrefs.SetInt("GotTrophie" + myI, 1);
+						PlayerPrefs.SetInt("GotTrophie" + trophyID, 1);
 					}
 					else
 					{
