@@ -8,8 +8,8 @@ public partial class PickObjectUp : MonoBehaviour
     public bool useToggleDrag;
     Transform grabbed;
     Transform grabbedPart;
-    int grabLayerMask;
-    int partLayerMask;
+    int grabbedLayer;
+    int grabbedPartLayer;
     Vector3 grabOffset;
 
     public PickObjectUp()
@@ -46,8 +46,8 @@ public partial class PickObjectUp : MonoBehaviour
         {
             if (grabbed)
             {
-                grabbed.gameObject.layer = grabLayerMask;
-                grabbedPart.gameObject.layer = partLayerMask;
+                grabbed.gameObject.layer = grabbedLayer;
+                grabbedPart.gameObject.layer = grabbedPartLayer;
             }
             grabbed = null;
         }
@@ -58,8 +58,8 @@ public partial class PickObjectUp : MonoBehaviour
         // A click while holding releases the object, which is how toggle mode drops it.
         if (grabbed)
         {
-            grabbed.gameObject.layer = grabLayerMask;
-            grabbedPart.gameObject.layer = partLayerMask;
+            grabbed.gameObject.layer = grabbedLayer;
+            grabbedPart.gameObject.layer = grabbedPartLayer;
             grabbed = null;
             return;
         }
@@ -75,8 +75,8 @@ public partial class PickObjectUp : MonoBehaviour
                 grabbed = grabbed.parent.transform;
 
             // Holds the original layers so release can restore them.
-            grabLayerMask = grabbed.gameObject.layer;
-            partLayerMask = grabbedPart.gameObject.layer;
+            grabbedLayer = grabbed.gameObject.layer;
+            grabbedPartLayer = grabbedPart.gameObject.layer;
             // Layer 2 is Unity's built-in Ignore Raycast layer, so later casts pass through the
             // held object, and the part of it that was hit, to the surface behind it.
             grabbed.gameObject.layer = 2;
@@ -87,8 +87,8 @@ public partial class PickObjectUp : MonoBehaviour
                 grabOffset = grabbed.position - hitInfo.point;
             else
             {
-                grabbed.gameObject.layer = grabLayerMask;
-                grabbedPart.gameObject.layer = partLayerMask;
+                grabbed.gameObject.layer = grabbedLayer;
+                grabbedPart.gameObject.layer = grabbedPartLayer;
                 grabbed = null;
             }
         }
