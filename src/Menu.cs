@@ -110,8 +110,7 @@ public class Menu : MonoBehaviour {
     public void GamejoltSignout()
     {
     // Signs out only when a user exists, so the stored flag stays in step with the session.
-    bool flag = MonoSingleton<GameJolt.API.Manager>.Instance.CurrentUser != null;
-		if (flag)
+		if (MonoSingleton<GameJolt.API.Manager>.Instance.CurrentUser != null)
 		{
 			MonoSingleton<GameJolt.API.Manager>.Instance.CurrentUser.SignOut();
 			PlayerPrefs.SetInt("PlayerLoggedIn", 0);

@@ -40,10 +40,9 @@ public class SliderValueText : MonoBehaviour {
             StaticInfo.RayLength = (int)slider.value;
         }
         if (settingsType == SettingsOptions.TimeScale) {
-            float num = slider.value;
             // Time scale stays fractional and is rounded for display, e.g. 0.456 shows as 0.46.
             // The other settings are truncated to int.
-            text.text = string.Empty + System.Math.Round(num,2) + "\n<size=50>Default: " + defaultVal + "</size>";
+            text.text = string.Empty + System.Math.Round(slider.value,2) + "\n<size=50>Default: " + defaultVal + "</size>";
             // Sets the global time scale directly, and a value of 0 pauses physics and timed
             // waits.
             Time.timeScale = slider.value;
