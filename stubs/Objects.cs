@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's objects and components (UnityEngine, UnityEngine.UI): the members
-// that the scripts and the host call, doing what shared/stand-ins.md says. Not the engine.
+// that the scripts and the host call. Not the engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;

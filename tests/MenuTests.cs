@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 6: intro, title, main menu, account, options and the setting sliders.
+// The intro, the title, the main menu, the account, the options and the setting sliders.
 public class MenuTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 to 24: the sandbox, and the scenes of CamDragAndDrop and PickObjectUp.
+// The sandbox, and the scenes of CamDragAndDrop and PickObjectUp.
 public class SandboxTests
 {
     static Rigidbody Body(string name) => Play.Obj(name).GetComponent<Rigidbody>();
